@@ -103,14 +103,14 @@ namespace com.selredor.utils {
 		{
 			// Each check adds a missing field with its default, so older saves reach the current
 			// shape. On an up-to-date save, only updateTime changes when it is written back.
-			if (! saveData.Contains ("Review")) {
+			if (! saveData.ContainsKey ("Review")) {
 				Debug.Log ("更新存档文件，增加Review字段");
 				saveData ["Review"] = false;
 			}
 
 			// In the end both isShowTutorial and tutorialLevels are gone, because the next block
 			// removes the array just added.
-			if (saveData.Contains ("isShowTutorial")) {
+			if (saveData.ContainsKey ("isShowTutorial")) {
 				saveData.Remove ("isShowTutorial");
 
 				JsonData jsonData = new JsonData ();
@@ -118,27 +118,27 @@ namespace com.selredor.utils {
 				saveData ["tutorialLevels"] = jsonData;
 			}
 
-			if (saveData.Contains ("tutorialLevels")) {
+			if (saveData.ContainsKey ("tutorialLevels")) {
 				saveData.Remove ("tutorialLevels");
 			}
 
 
-			if (! saveData.Contains ("updateTime")) {
+			if (! saveData.ContainsKey ("updateTime")) {
 				Debug.Log ("更新存档文件，增加更新时间字段");
 				saveData ["updateTime"] = 0;
 			}
 
-			if (!saveData.Contains ("date")) {
+			if (!saveData.ContainsKey ("date")) {
 				Debug.Log ("更新存档文件，增加当前日期字段");
 				saveData ["date"] = System.DateTime.Now.ToString ("yyyy-MM-dd");
 			}
 
-			if (! saveData.Contains ("reliveCount")) {
+			if (! saveData.ContainsKey ("reliveCount")) {
 				Debug.Log ("更新存档文件，增加复活次数字段");
 				saveData ["reliveCount"] = 10;
 			}
 
-			if (! saveData.Contains ("addEnergyCount")) {
+			if (! saveData.ContainsKey ("addEnergyCount")) {
 				Debug.Log ("更新存档文件，增加补充体力次数字段");
 				saveData ["addEnergyCount"] = 10;
 			}
