@@ -24,6 +24,7 @@ namespace com.selredor.salvation.input
 		// Update is called once per frame
 		void Update ()
 		{
+			GetKeyInput ();
 		}
 
 		/// <summary>
