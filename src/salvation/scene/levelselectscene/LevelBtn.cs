@@ -41,6 +41,7 @@ namespace com.selredor.salvation.scene.levelselectscene
             GlobalManager.Instance().CurrentLevelID = LevelID;
             if (EnergySystem.Instance().IsEnergyEmpty())
             {
+                GlobalManager.Instance().CurrentLevelID = null;
                 Manager.Instance().TargetScene = "Chapter Select";
             }
             else {
