@@ -183,6 +183,7 @@ namespace Example
 			Label(energy.CountDown, "Time");
 			energy.PlayADSprite = Child(energy.transform, "PlayADSprite", false);
 			energy.PlayADBtn = Button<ChapterSelect.ControlBtn>(energy.transform, "PlayAD", false).transform;
+			energy.PlayADBtn.GetComponent<ChapterSelect.ControlBtn>().BtnType = ChapterSelect.ControlBtn.BTN_TYPE.PlayAD;
 
 			for (int c = 1; c <= 3; c++) {
 				Transform target = Obj("Chapter_" + c, null, true, null, (c - 2) * 4, 1).transform;
