@@ -1,11 +1,13 @@
-// Stand-in for the two rewarded-video ad SDKs, OneWay and YoMob's TGSDK: no real ads. An ad
-// "loads" while AdFill.On is true, and showing one "plays" it at once through the SDK's callbacks.
+/*
+ * Stand-in for the two rewarded-video ad SDKs, OneWay and YoMob's TGSDK: no real ads. An ad
+ * "loads" while AdFill.On is true, and showing one "plays" it at once through the SDK's callbacks.
+ */
 using System;
 using System.Collections.Generic;
 
 namespace Together
 {
-	// The host's switch for both networks, and what was shown or recorded, in order.
+	/// <summary>The host's switch for both networks, and what was shown or recorded, in order.</summary>
 	public static class AdFill
 	{
 		public static bool On = true;
@@ -19,7 +21,7 @@ namespace Together
 		public static event Action<string, string> onOneWaySDKDidFinishEvent;
 		public static event Action<string, string> onOneWaySDKDidErrorEvent;
 
-		static bool loaded;
+		private static bool _Loaded;
 
 		public static void init(string iosAppId, string androidAppId, bool debug)
 		{
@@ -28,33 +30,37 @@ namespace Together
 
 		public static bool IsReady()
 		{
-			return loaded;
+			return _Loaded;
 		}
 
 		public static void showPlacementID(string placementID)
 		{
-			if (!loaded)
-			{
-				if (onOneWaySDKDidErrorEvent != null)
+			if (!_Loaded) {
+				if (onOneWaySDKDidErrorEvent != null) {
 					onOneWaySDKDidErrorEvent("NOT_READY", "no ad loaded for placement " + placementID);
+				}
 				return;
 			}
 			AdFill.Shown.Add("OneWay:" + placementID);
-			if (onOneWaySDKDidStartEvent != null)
+			if (onOneWaySDKDidStartEvent != null) {
 				onOneWaySDKDidStartEvent(placementID);
-			if (onOneWaySDKDidFinishEvent != null)
+			}
+			if (onOneWaySDKDidFinishEvent != null) {
 				onOneWaySDKDidFinishEvent(placementID, "COMPLETED");
-			loaded = false;
+			}
+			_Loaded = false;
 			Load(placementID);
 		}
 
-		static void Load(string placementID)
+		private static void Load(string placementID)
 		{
-			if (!AdFill.On)
+			if (!AdFill.On) {
 				return;
-			loaded = true;
-			if (onOneWaySDKReadyEvent != null)
+			}
+			_Loaded = true;
+			if (onOneWaySDKReadyEvent != null) {
 				onOneWaySDKReadyEvent(placementID);
+			}
 		}
 	}
 
@@ -69,12 +75,13 @@ namespace Together
 		public static Action<string> AdCompleteCallback;
 		public static Action<string> AdCloseCallback;
 
-		static bool loaded;
+		private static bool _Loaded;
 
 		public static void Initialize(string appId)
 		{
-			if (SDKInitFinishedCallback != null)
+			if (SDKInitFinishedCallback != null) {
 				SDKInitFinishedCallback(appId);
+			}
 		}
 
 		public static void SetDebugModel(bool debug)
@@ -83,40 +90,45 @@ namespace Together
 
 		public static void PreloadAd()
 		{
-			if (!AdFill.On)
-			{
-				if (PreloadAdFailedCallback != null)
+			if (!AdFill.On) {
+				if (PreloadAdFailedCallback != null) {
 					PreloadAdFailedCallback("no fill");
+				}
 				return;
 			}
-			loaded = true;
-			if (PreloadAdSuccessCallback != null)
+			_Loaded = true;
+			if (PreloadAdSuccessCallback != null) {
 				PreloadAdSuccessCallback("");
-			if (VideoAdLoadedCallback != null)
+			}
+			if (VideoAdLoadedCallback != null) {
 				VideoAdLoadedCallback("");
+			}
 		}
 
 		public static bool CouldShowAd(string sceneId)
 		{
-			return loaded;
+			return _Loaded;
 		}
 
 		public static void ShowAd(string sceneId)
 		{
-			if (!loaded)
-			{
-				if (AdShowFailedCallback != null)
+			if (!_Loaded) {
+				if (AdShowFailedCallback != null) {
 					AdShowFailedCallback("no ad loaded for scene " + sceneId);
+				}
 				return;
 			}
-			loaded = false;
+			_Loaded = false;
 			AdFill.Shown.Add("TGSDK.ShowAd:" + sceneId);
-			if (AdShowSuccessCallback != null)
+			if (AdShowSuccessCallback != null) {
 				AdShowSuccessCallback(sceneId);
-			if (AdCompleteCallback != null)
+			}
+			if (AdCompleteCallback != null) {
 				AdCompleteCallback(sceneId);
-			if (AdCloseCallback != null)
+			}
+			if (AdCloseCallback != null) {
 				AdCloseCallback(sceneId);
+			}
 		}
 
 		public static void ShowAdScene(string sceneId)

@@ -1,5 +1,7 @@
-// Stand-in for the Umeng analytics SDK: each call records an event, in order, in one shared list
-// (Analytics.Events) and prints it while logging is on.
+/*
+ * Stand-in for the Umeng analytics SDK: each call records an event, in order, in one shared list
+ * (Analytics.Events) and prints it while logging is on.
+ */
 using System;
 using System.Collections.Generic;
 
@@ -9,7 +11,7 @@ namespace Umeng
 	{
 		public static readonly List<string> Events = new List<string>();
 
-		static bool logEnabled = true;
+		private static bool _LogEnabled = true;
 
 		public static void StartWithAppKeyAndChannelId(string appKey, string channelId)
 		{
@@ -18,7 +20,7 @@ namespace Umeng
 
 		public static void SetLogEnabled(bool value)
 		{
-			logEnabled = value;
+			_LogEnabled = value;
 		}
 
 		public static void Event(string eventId)
@@ -29,8 +31,9 @@ namespace Umeng
 		internal static void Record(string entry)
 		{
 			Events.Add(entry);
-			if (logEnabled)
+			if (_LogEnabled) {
 				Console.WriteLine("Umeng " + entry);
+			}
 		}
 	}
 

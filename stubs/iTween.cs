@@ -1,9 +1,11 @@
-// Stand-in for the iTween Unity plug-in: a small working replacement with only the calls the game
-// makes. Each tween is an iTween component on its object, run by its Update in game time: it waits
-// "delay", eases over "time", goes back and forth forever with loopType pingPong, and otherwise at
-// its end sets the final value, sends "oncomplete" to "oncompletetarget" (default: its own object)
-// and removes itself. A new tween of the same kind on the same object replaces the running one.
-// The camera fade keeps the screen's fade amount on one object, "iTween Camera Fade".
+/*
+ * Stand-in for the iTween Unity plug-in: a small working replacement with only the calls the game
+ * makes. Each tween is an iTween component on its object, run by its Update in game time: it waits
+ * "delay", eases over "time", goes back and forth forever with loopType pingPong, and otherwise at
+ * its end sets the final value, sends "oncomplete" to "oncompletetarget" (default: its own object)
+ * and removes itself. A new tween of the same kind on the same object replaces the running one.
+ * The camera fade keeps the screen's fade amount on one object, "iTween Camera Fade".
+ */
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,40 +15,42 @@ public class iTween : MonoBehaviour
 {
 	public enum EaseType { linear, easeInQuad }
 
-	// Holds the screen's fade amount (0 clear, 1 black) on the fade object.
+	/// <summary>Holds the screen's fade amount (0 clear, 1 black) on the fade object.</summary>
 	public class CameraFade : MonoBehaviour
 	{
 		public float Amount;
 	}
 
-	// For the host: the current fade amount, 0 while there is no fade object.
-	public static float CameraFadeAmount
-	{
-		get { return fade == null ? 0 : fade.Amount; }
+	/// <summary>For the host: the current fade amount, 0 while there is no fade object.</summary>
+	public static float CameraFadeAmount {
+		get { return _Fade == null ? 0 : _Fade.Amount; }
 	}
 
-	static CameraFade fade;
-	static readonly List<iTween> running = new List<iTween>();
-	static readonly System.Random random = new System.Random();
+	private static CameraFade _Fade;
+	private static readonly List<iTween> _Running = new List<iTween>();
+	private static readonly System.Random _Random = new System.Random();
 
-	string kind;
-	float delay, time, elapsed;
-	bool pingPong, begun, stopped;
-	EaseType easeType;
-	string onComplete;
-	GameObject onCompleteTarget;
-	Action begin;
-	Action<float> apply;
-	Action finish;
+	private string _Kind;
+	private float _Delay;
+	private float _Time;
+	private float _Elapsed;
+	private bool _PingPong;
+	private bool _Begun;
+	private bool _Stopped;
+	private EaseType _EaseType;
+	private string _OnComplete;
+	private GameObject _OnCompleteTarget;
+	private Action _Begin;
+	private Action<float> _Apply;
+	private Action _Finish;
 
 	public static GameObject CameraFadeAdd()
 	{
-		if (fade == null)
-		{
+		if (_Fade == null) {
 			GameObject obj = new GameObject("iTween Camera Fade");
-			fade = obj.AddComponent<CameraFade>();
+			_Fade = obj.AddComponent<CameraFade>();
 		}
-		return fade.gameObject;
+		return _Fade.gameObject;
 	}
 
 	public static void CameraFadeFrom(Hashtable args)
@@ -55,7 +59,7 @@ public class iTween : MonoBehaviour
 		f.Amount = Float(args, "amount", 1);
 		float from = f.Amount;
 		iTween tween = Add(f.gameObject, "fade", args);
-		tween.apply = e => f.Amount = from + (0 - from) * e;
+		tween._Apply = e => f.Amount = from + (0 - from) * e;
 	}
 
 	public static void CameraFadeTo(Hashtable args)
@@ -64,8 +68,8 @@ public class iTween : MonoBehaviour
 		float to = Float(args, "amount", 1);
 		float from = 0;
 		iTween tween = Add(f.gameObject, "fade", args);
-		tween.begin = () => from = f.Amount;
-		tween.apply = e => f.Amount = from + (to - from) * e;
+		tween._Begin = () => from = f.Amount;
+		tween._Apply = e => f.Amount = from + (to - from) * e;
 	}
 
 	public static void MoveTo(GameObject target, Hashtable args)
@@ -75,13 +79,13 @@ public class iTween : MonoBehaviour
 		Vector3 to = (Vector3)Get(args, "position");
 		Vector3 from = local ? t.localPosition : t.position;
 		iTween tween = Add(target, "move", args);
-		tween.begin = () => from = local ? t.localPosition : t.position;
-		tween.apply = e =>
-		{
-			if (local)
+		tween._Begin = () => from = local ? t.localPosition : t.position;
+		tween._Apply = e => {
+			if (local) {
 				t.localPosition = Vector3.LerpUnclamped(from, to, e);
-			else
+			} else {
 				t.position = Vector3.LerpUnclamped(from, to, e);
+			}
 		};
 	}
 
@@ -92,9 +96,9 @@ public class iTween : MonoBehaviour
 		Transform t = target.transform;
 		Vector3 origin = t.position;
 		iTween tween = Add(target, "shake", args);
-		tween.begin = () => origin = t.position;
-		tween.apply = e => t.position = origin + new Vector3(Jitter(amount.x), Jitter(amount.y), Jitter(amount.z));
-		tween.finish = () => t.position = origin;
+		tween._Begin = () => origin = t.position;
+		tween._Apply = e => t.position = origin + new Vector3(Jitter(amount.x), Jitter(amount.y), Jitter(amount.z));
+		tween._Finish = () => t.position = origin;
 	}
 
 	public static void ScaleTo(GameObject target, Hashtable args)
@@ -103,8 +107,8 @@ public class iTween : MonoBehaviour
 		Vector3 to = (Vector3)Get(args, "scale");
 		Vector3 from = t.localScale;
 		iTween tween = Add(target, "scale", args);
-		tween.begin = () => from = t.localScale;
-		tween.apply = e => t.localScale = Vector3.LerpUnclamped(from, to, e);
+		tween._Begin = () => from = t.localScale;
+		tween._Apply = e => t.localScale = Vector3.LerpUnclamped(from, to, e);
 	}
 
 	public static void ValueTo(GameObject target, Hashtable args)
@@ -113,108 +117,107 @@ public class iTween : MonoBehaviour
 		float to = Float(args, "to", 0);
 		string onUpdate = Get(args, "onupdate") as string;
 		iTween tween = Add(target, "value", args);
-		tween.apply = e =>
-		{
-			if (onUpdate != null)
+		tween._Apply = e => {
+			if (onUpdate != null) {
 				target.SendMessage(onUpdate, from + (to - from) * e);
+			}
 		};
 	}
 
-	// Replaces any running tween of the same kind on the object and adds the new one.
-	static iTween Add(GameObject target, string kind, Hashtable args)
+	/// <summary>Replaces any running tween of the same kind on the object and adds the new one.</summary>
+	private static iTween Add(GameObject target, string kind, Hashtable args)
 	{
-		running.RemoveAll(r => r == null || r.stopped);
-		foreach (iTween old in running.ToArray())
-		{
-			if (old.kind == kind && old.gameObject == target)
+		_Running.RemoveAll(r => r == null || r._Stopped);
+		foreach (iTween old in _Running.ToArray()) {
+			if (old._Kind == kind && old.gameObject == target) {
 				old.Stop();
+			}
 		}
 		iTween tween = target.AddComponent<iTween>();
-		tween.kind = kind;
-		tween.time = Float(args, "time", 1);
-		tween.delay = Float(args, "delay", 0);
+		tween._Kind = kind;
+		tween._Time = Float(args, "time", 1);
+		tween._Delay = Float(args, "delay", 0);
 		object ease = Get(args, "easetype");
-		tween.easeType = ease is EaseType ? (EaseType)ease : EaseType.linear;
+		tween._EaseType = ease is EaseType ? (EaseType)ease : EaseType.linear;
 		object loop = Get(args, "looptype");
-		tween.pingPong = loop != null && string.Equals(loop.ToString(), "pingPong", StringComparison.OrdinalIgnoreCase);
-		tween.onComplete = Get(args, "oncomplete") as string;
-		tween.onCompleteTarget = Get(args, "oncompletetarget") as GameObject;
-		running.Add(tween);
+		tween._PingPong = loop != null && string.Equals(loop.ToString(), "pingPong", StringComparison.OrdinalIgnoreCase);
+		tween._OnComplete = Get(args, "oncomplete") as string;
+		tween._OnCompleteTarget = Get(args, "oncompletetarget") as GameObject;
+		_Running.Add(tween);
 		return tween;
 	}
 
-	void Update()
+	private void Update()
 	{
-		if (stopped)
+		if (_Stopped) {
 			return;
+		}
 		float dt = Time.deltaTime;
-		if (!begun)
-		{
-			delay -= dt;
-			if (delay > 0)
+		if (!_Begun) {
+			_Delay -= dt;
+			if (_Delay > 0) {
 				return;
-			dt = -delay;
-			begun = true;
-			if (begin != null)
-				begin();
-		}
-		elapsed += dt;
-		if (pingPong)
-		{
-			float t = 1;
-			if (time > 0)
-			{
-				float cycle = elapsed % (2 * time);
-				t = cycle <= time ? cycle / time : 2 - cycle / time;
 			}
-			apply(Ease(t));
+			dt = -_Delay;
+			_Begun = true;
+			if (_Begin != null) {
+				_Begin();
+			}
+		}
+		_Elapsed += dt;
+		if (_PingPong) {
+			float t = 1;
+			if (_Time > 0) {
+				float cycle = _Elapsed % (2 * _Time);
+				t = cycle <= _Time ? cycle / _Time : 2 - cycle / _Time;
+			}
+			_Apply(Ease(t));
 			return;
 		}
-		if (elapsed < time)
-		{
-			apply(Ease(elapsed / time));
+		if (_Elapsed < _Time) {
+			_Apply(Ease(_Elapsed / _Time));
 			return;
 		}
-		apply(1);
-		if (finish != null)
-			finish();
+		_Apply(1);
+		if (_Finish != null) {
+			_Finish();
+		}
 		Stop();
-		if (onComplete != null)
-		{
-			GameObject target = onCompleteTarget != null ? onCompleteTarget : gameObject;
-			target.SendMessage(onComplete);
+		if (_OnComplete != null) {
+			GameObject target = _OnCompleteTarget != null ? _OnCompleteTarget : gameObject;
+			target.SendMessage(_OnComplete);
 		}
 	}
 
-	void Stop()
+	private void Stop()
 	{
-		stopped = true;
-		running.Remove(this);
+		_Stopped = true;
+		_Running.Remove(this);
 		Destroy(this);
 	}
 
-	float Ease(float t)
+	private float Ease(float t)
 	{
-		return easeType == EaseType.easeInQuad ? t * t : t;
+		return _EaseType == EaseType.easeInQuad ? t * t : t;
 	}
 
-	static float Jitter(float range)
+	private static float Jitter(float range)
 	{
-		return (float)(random.NextDouble() * 2 - 1) * range;
+		return (float)(_Random.NextDouble() * 2 - 1) * range;
 	}
 
-	// Keys are read case-insensitively, as the game writes "easeType".
-	static object Get(Hashtable args, string key)
+	/// <summary>Keys are read case-insensitively, as the game writes "easeType".</summary>
+	private static object Get(Hashtable args, string key)
 	{
-		foreach (DictionaryEntry entry in args)
-		{
-			if (string.Equals(entry.Key as string, key, StringComparison.OrdinalIgnoreCase))
+		foreach (DictionaryEntry entry in args) {
+			if (string.Equals(entry.Key as string, key, StringComparison.OrdinalIgnoreCase)) {
 				return entry.Value;
+			}
 		}
 		return null;
 	}
 
-	static float Float(Hashtable args, string key, float fallback)
+	private static float Float(Hashtable args, string key, float fallback)
 	{
 		object value = Get(args, key);
 		return value == null ? fallback : Convert.ToSingle(value);

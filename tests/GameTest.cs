@@ -40,11 +40,11 @@ namespace Game.Tests
 				SetStatic(type, type == typeof(MusicPlayer) ? "_Instance" : "_instance", null);
 			}
 			((System.Collections.IDictionary)typeof(LevelManager).GetField("_CHAPTER", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-			foreach (string name in new[] { "onOneWaySDKReadyEvent", "onOneWaySDKDidStartEvent", "onOneWaySDKDidFinishEvent", "onOneWaySDKDidErrorEvent", "loaded" }) {
+			foreach (string name in new[] { "onOneWaySDKReadyEvent", "onOneWaySDKDidStartEvent", "onOneWaySDKDidFinishEvent", "onOneWaySDKDidErrorEvent" }) {
 				SetStatic(typeof(Together.OneWaySDK), name, null);
 			}
-			SetStatic(typeof(Together.TGSDK), "loaded", false);
-			SetStatic(typeof(Together.OneWaySDK), "loaded", false);
+			SetStatic(typeof(Together.TGSDK), "_Loaded", false);
+			SetStatic(typeof(Together.OneWaySDK), "_Loaded", false);
 			Together.AdFill.On = true;
 			Together.AdFill.Shown.Clear();
 			Umeng.Analytics.Events.Clear();
