@@ -37,7 +37,6 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return _Other; } }
 		public Transform transform { get { return _Other.transform; } }
-		public Collider2D collider { get { return _Other.GetComponent<Collider2D>(); } }
 	}
 
 	public static class Physics2D
@@ -102,12 +101,11 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1;
-		public bool loop;
 		private bool _Playing;
 		private float _PlayTime;
 
 		public bool isPlaying {
-			get { return _Playing && (clip == null || loop || Time.time - _PlayTime < clip.length); }
+			get { return _Playing && (clip == null || Time.time - _PlayTime < clip.length); }
 		}
 
 		public void Play()

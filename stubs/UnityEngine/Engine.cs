@@ -208,8 +208,10 @@ namespace UnityEngine
 			Input.SetNext(touchCount, keysHeld);
 		}
 
+		/// <summary>Sets the save folder, made if it is not there.</summary>
 		public static void SetPersistentDataPath(string path)
 		{
+			System.IO.Directory.CreateDirectory(path);
 			Application._PersistentDataPath = path;
 		}
 

@@ -295,8 +295,6 @@ namespace UnityEngine
 		}
 
 		public Transform root { get { return _Parent == null ? this : _Parent.root; } }
-		public int childCount { get { return _Children.Count; } }
-		public Transform GetChild(int index) { return _Children[index]; }
 
 		public void SetParent(Transform parent, bool worldPositionStays)
 		{

@@ -60,8 +60,6 @@ namespace UnityEngine
 
 		/// <summary>An int from min up to max, max left out.</summary>
 		public static int Range(int min, int max) { return max <= min ? min : _Random.Next(min, max); }
-
-		public static float Range(float min, float max) { return min + (max - min) * value; }
 	}
 
 	public class TextAsset : Object
@@ -116,9 +114,8 @@ namespace UnityEngine
 		public static string persistentDataPath {
 			get {
 				if (_PersistentDataPath == null) {
-					_PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
+					EngineHost.SetPersistentDataPath(Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N")));
 				}
-				Directory.CreateDirectory(_PersistentDataPath);
 				return _PersistentDataPath;
 			}
 		}

@@ -65,7 +65,6 @@ namespace UnityEngine
 
 		private static readonly LocalUser _LocalUser = new LocalUser();
 		private static readonly Dictionary<string, List<IScore>> _Boards = new Dictionary<string, List<IScore>>();
-		private static readonly Dictionary<string, double> _Progress = new Dictionary<string, double>();
 
 		public static ILocalUser localUser { get { return _LocalUser; } }
 
@@ -88,7 +87,6 @@ namespace UnityEngine
 
 		public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
-			_Progress[achievementID] = progress;
 			callback(true);
 		}
 

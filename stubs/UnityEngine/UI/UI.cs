@@ -15,7 +15,6 @@ namespace UnityEngine.UI
 	public class Image : Behaviour
 	{
 		public Sprite sprite;
-		public Color color = Color.white;
 	}
 
 	/// <summary>While disabled, the canvas takes no touches.</summary>
