@@ -25,7 +25,6 @@ namespace Example
 		public static int Main(string[] args)
 		{
 			string save = args.Length > 0 ? args[0] : Path.Combine(Path.GetTempPath(), "game-save-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(save);
 			EngineHost.SetPersistentDataPath(save);
 			Console.WriteLine("Save folder: " + save);
 			Scenes.Register();

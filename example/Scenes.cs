@@ -12,6 +12,7 @@ using com.selredor.salvation.scene.gamescene;
 using com.selredor.salvation.scene.gamescene.tools;
 using com.selredor.salvation.scene.gamescene.tutorial;
 using ChapterSelect = com.selredor.salvation.scene.chapterselectscene;
+using ControlType = com.selredor.salvation.scene.chapterselectscene.ControlBtn.BTN_TYPE;
 using CutScene = com.selredor.salvation.scene.cutscene;
 using Film = com.selredor.salvation.scene.titlemoviescene;
 using LevelSelect = com.selredor.salvation.scene.levelselectscene;
@@ -94,6 +95,14 @@ namespace Example
 			return go.AddComponent<T>();
 		}
 
+		/// <summary>A chapter select button of the given type, named after it unless a name is given.</summary>
+		private static Transform Control(Transform parent, ControlType type, bool active = true, string name = null)
+		{
+			ChapterSelect.ControlBtn button = Button<ChapterSelect.ControlBtn>(parent, name ?? type.ToString(), active);
+			button.BtnType = type;
+			return button.transform;
+		}
+
 		private static Transform Animated(Transform parent, string name)
 		{
 			Transform t = Child(parent, name, false);
@@ -145,11 +154,9 @@ namespace Example
 			MainCamera();
 			Canvas canvas = Canvas();
 			ChapterSelect.Manager manager = Obj("Manager").AddComponent<ChapterSelect.Manager>();
-			manager.ADPlayAvailable = Button<ChapterSelect.ControlBtn>(UI, "PlayAD2").transform;
-			manager.ADPlayAvailable.GetComponent<ChapterSelect.ControlBtn>().BtnType = ChapterSelect.ControlBtn.BTN_TYPE.PlayAD2;
+			manager.ADPlayAvailable = Control(UI, ControlType.PlayAD2);
 			manager.ADPlayDisavailable = Child(UI, "ADPlayDisavailable");
-			manager.GameCenterBtn = Button<ChapterSelect.ControlBtn>(UI, "GameCenter").transform;
-			manager.GameCenterBtn.GetComponent<ChapterSelect.ControlBtn>().BtnType = ChapterSelect.ControlBtn.BTN_TYPE.GameCenter;
+			manager.GameCenterBtn = Control(UI, ControlType.GameCenter);
 			manager.NoPowerDialog = Child(UI, "NoPowerDialog", false);
 			for (int i = 1; i <= 5; i++) {
 				Label(manager.NoPowerDialog, "Message" + i, "NoPowerMessage" + i, false);
@@ -158,16 +165,14 @@ namespace Example
 			effects.gameObject.AddComponent<AudioSource>();
 			manager.AddEnergyEffect = Children(effects, "Effect_", 5);
 			manager.SettingDialog = Child(UI, "SettingDialog", false);
-			foreach (ChapterSelect.ControlBtn.BTN_TYPE type in new[] { ChapterSelect.ControlBtn.BTN_TYPE.Music, ChapterSelect.ControlBtn.BTN_TYPE.Sound }) {
-				Transform toggle = Button<ChapterSelect.ControlBtn>(manager.SettingDialog, type.ToString()).transform;
-				toggle.GetComponent<ChapterSelect.ControlBtn>().BtnType = type;
+			foreach (ControlType type in new[] { ControlType.Music, ControlType.Sound }) {
+				Transform toggle = Control(manager.SettingDialog, type);
 				Child(toggle, "On");
 				Child(toggle, "Off");
 			}
-			Button<ChapterSelect.ControlBtn>(manager.SettingDialog, "CloseSetting").BtnType = ChapterSelect.ControlBtn.BTN_TYPE.CloseSetting;
-			foreach (ChapterSelect.ControlBtn.BTN_TYPE type in new[] { ChapterSelect.ControlBtn.BTN_TYPE.Setting, ChapterSelect.ControlBtn.BTN_TYPE.FaceBook,
-				ChapterSelect.ControlBtn.BTN_TYPE.Twitter, ChapterSelect.ControlBtn.BTN_TYPE.TestAddEnergy, ChapterSelect.ControlBtn.BTN_TYPE.TestUnlock }) {
-				Button<ChapterSelect.ControlBtn>(UI, type.ToString()).BtnType = type;
+			Control(manager.SettingDialog, ControlType.CloseSetting);
+			foreach (ControlType type in new[] { ControlType.Setting, ControlType.FaceBook, ControlType.Twitter, ControlType.TestAddEnergy, ControlType.TestUnlock }) {
+				Control(UI, type);
 			}
 
 			ChapterSelect.EnergyManager energy = Obj("EnergyManager", UI).AddComponent<ChapterSelect.EnergyManager>();
@@ -182,8 +187,7 @@ namespace Example
 			energy.CountDown = Child(energy.transform, "CountDown", false);
 			Label(energy.CountDown, "Time");
 			energy.PlayADSprite = Child(energy.transform, "PlayADSprite", false);
-			energy.PlayADBtn = Button<ChapterSelect.ControlBtn>(energy.transform, "PlayAD", false).transform;
-			energy.PlayADBtn.GetComponent<ChapterSelect.ControlBtn>().BtnType = ChapterSelect.ControlBtn.BTN_TYPE.PlayAD;
+			energy.PlayADBtn = Control(energy.transform, ControlType.PlayAD, false);
 
 			for (int c = 1; c <= 3; c++) {
 				Transform target = Obj("Chapter_" + c, null, true, null, (c - 2) * 4, 1).transform;
@@ -192,8 +196,7 @@ namespace Example
 				chapter.ButtonImageNormal = Child(chapter.transform, "ButtonImageNormal", false);
 				chapter.ButtonImagePress = Child(chapter.transform, "ButtonImagePress", false);
 				chapter.Lock = Child(chapter.transform, "Lock");
-				ChapterSelect.ControlBtn button = Button<ChapterSelect.ControlBtn>(UI, "ChapterBtn_" + c);
-				button.BtnType = ChapterSelect.ControlBtn.BTN_TYPE.SelectChapter;
+				Transform button = Control(UI, ControlType.SelectChapter, true, "ChapterBtn_" + c);
 				ChapterSelect.UpdatePosition position = button.gameObject.AddComponent<ChapterSelect.UpdatePosition>();
 				position.canvas = canvas;
 				position.Target = target;
@@ -284,9 +287,8 @@ namespace Example
 			Canvas();
 			Sounds();
 
-			GameObject man = Obj("WaterMan", null, true, "Player", 0, 0.5f);
+			GameObject man = Obj("WaterMan", null, true, null, 0, 0.5f);
 			Solid(man, "Player", 0.8f, 1);
-			man.tag = "Player";
 			man.AddComponent<Rigidbody2D>();
 			WaterdropMan waterMan = man.AddComponent<WaterdropMan>();
 			waterMan.WhatIsGround = 1 << GroundLayer;
