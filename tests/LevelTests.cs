@@ -377,9 +377,11 @@ namespace Game.Tests
 			Assert.False(m.PauseCanvas.gameObject.activeSelf);
 			Run(65);
 			Assert.True(part.position.y > y);
+			m.Pause();
 			m.Quit();
 			Run(1);
 			Assert.Equal("MainScene", Active);
+			Assert.Equal(1, Time.timeScale);
 		}
 
 		[Fact]

@@ -518,6 +518,7 @@ namespace com.selredor.salvation.scene.gamescene
         }
         public void Quit()
         {
+            Time.timeScale = 1;
             SceneManager.LoadSceneAsync("MainScene");
         }
 
