@@ -96,8 +96,14 @@ namespace Game.Tests
 		[Fact]
 		public void G1_LevelStartShowsLabelHidesTakenTargetPlaysMusic()
 		{
-			Manager m = Level("1_2", () => Save["unlock"][0]["getTarget"].Add("2"));
+			Manager m = Level("1_2", () => {
+				Save["unlock"][0]["getTarget"].Add("2");
+				EnergySystem.Instance().Energy = 3;
+			});
 			Assert.Equal(LocalizationUtil.Instance().GetText("GameSceneLevel") + "1-2", m.LevelUI.text);
+			EnergyUI ui = m.EnergyUI.GetComponent<EnergyUI>();
+			Assert.True(ui.Energy_3.gameObject.activeSelf);
+			Assert.False(ui.Energy_4.gameObject.activeSelf);
 			Assert.False(m.TargetObj.gameObject.activeSelf);
 			Assert.True(MusicPlayer.Instance.GameSceneMusic.isPlaying);
 			Assert.Contains("StartLevel:Level_1_2", Umeng.Analytics.Events);

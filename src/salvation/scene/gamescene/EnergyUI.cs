@@ -22,6 +22,11 @@ namespace com.selredor.salvation.scene.gamescene
         [Header("使用体力提示:")]
         public Transform UseEnergyTip;
 
+        void Start()
+        {
+            UpdateUI();
+        }
+
         /// <summary>
         /// 刷新体力显示
         /// </summary>
