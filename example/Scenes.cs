@@ -322,6 +322,7 @@ namespace Example
 
 			GameObject clockObj = Obj("Clock", null, true, "Clock", 5, 3);
 			Clock clock = clockObj.AddComponent<Clock>();
+			clock.Probability = 100;
 			clock.Stop = Animated(clockObj.transform, "Stop");
 			clock.Tool = Child(clockObj.transform, "Tool");
 			AddGround("Clock_Hourhand", 0, 0, 1.5f, Ground.TYPE.Normal, Ground.MOVE_TYPE.Static, clockObj.transform);

@@ -240,18 +240,15 @@ namespace Game.Tests
 		[Fact]
 		public void G6_ClocksTurnToolsSpawnAndSunLowersSewage()
 		{
-			Clock clock = null;
-			Level("1_1", () => {
-				clock = (Clock)Object.FindObjectOfType(typeof(Clock));
-				clock.Probability = 100;
-				Tagged("Ground", "Ground_Start").GetComponent<Ground>().Probability = 100;
-			});
+			Level("1_1", () => Tagged("Ground", "Ground_Start").GetComponent<Ground>().Probability = 100);
+			Clock clock = (Clock)Object.FindObjectOfType(typeof(Clock));
 			Assert.NotNull(Tagged("Ground", "Ground_Start").transform.Find("Sun(Clone)"));
 			Assert.Null(Tagged("Ground", "Ground_End").transform.Find("Sun(Clone)"));
 			Run(30);
 			Assert.InRange(clock.transform.Find("Clock_Sechand").localEulerAngles.z, 330, 345);
 
 			Transform sun = clock.transform.Find("Sun(Clone)");
+			Assert.NotNull(sun);
 			float y = Sewage.SweagePart.position.y;
 			Trigger(sun);
 			Run(1);
