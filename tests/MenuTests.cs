@@ -430,15 +430,21 @@ namespace Game.Tests
 		public void X3_GameCenterSignsInShowsScreensReportsScoreAndProgress()
 		{
 			const string board = "com.selredor.waterdropman.journeyrankinglist";
-			Social.ReportScore(120, board, ok => { });
+			Func<string> score = () => {
+				string value = null;
+				Social.LoadScores(board, scores => value = scores.Single(s => s.userID == Social.localUser.id).formattedValue);
+				return value;
+			};
 			IOSUtil gameCenter = IOSUtil.Instance();
 			Assert.True(gameCenter.GameCenterState);
 			Assert.Contains("Username: Player", gameCenter.userInfo);
 			Assert.Contains("leaderboard screen", Output(gameCenter.ShowLeaderboardUI));
+			gameCenter.ReportScore(120);
+			Assert.Equal("120", score());
+			gameCenter = new IOSUtil();
 			gameCenter.ReportScore(30);
-			string score = null;
-			Social.LoadScores(board, scores => score = scores.Single(s => s.userID == Social.localUser.id).formattedValue);
-			Assert.Equal("150", score);
+			gameCenter.ReportScore(20);
+			Assert.Equal("170", score());
 			Assert.Contains("HandleProgressReported: success = True", Output(() => gameCenter.ReportProgress(100, "first_level")));
 		}
 	}

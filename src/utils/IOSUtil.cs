@@ -1,7 +1,8 @@
 /*
  * Connects to the platform's social service through Unity's Social API. Creating the singleton
  * starts authentication, and on success the local user's entry on the journey leaderboard is
- * loaded into _Score. ReportScore adds a gained amount to that stored score and reports the total.
+ * loaded into _Score, which starts at "0". ReportScore adds a gained amount to that stored score,
+ * reports the total and keeps it as the new stored score.
  * The UI and progress methods act only when the user is authenticated, and the handlers only log
  * results.
  */
@@ -21,7 +22,7 @@ namespace com.selredor.utils {
 
 		public string userInfo;
 
-		private string _Score;
+		private string _Score = "0";
 
 		/// <summary>
 		/// Because authentication starts here, the first Instance call is what signs the user in.
@@ -55,7 +56,7 @@ namespace com.selredor.utils {
 						"\nIsUnderage: " + Social.localUser.underage;
 
 				// Scores arrive in a callback. _Score takes the formatted value of the entry whose
-				// userID matches the local user and stays unset if none matches.
+				// userID matches the local user and stays "0" if none matches.
 				Social.LoadScores (JOURNEY_RANKING_LIST_ID, delegate(IScore[] scores) {
 					if(scores.Length > 0)
 					{
@@ -98,10 +99,10 @@ namespace com.selredor.utils {
 			{
 				try{
 					// Reports a running total: with _Score "120" and score 30, the board receives
-					// 150. When _Score is unset or not numeric, Parse throws, the catch discards
-					// the exception and nothing is reported.
+					// 150, which becomes the stored score.
 					long originScore = long.Parse(_Score) + score;
 					Social.ReportScore( originScore, JOURNEY_RANKING_LIST_ID, HandleScoreReported);
+					_Score = originScore.ToString();
 				}catch{
 					
 				}
