@@ -80,11 +80,16 @@ namespace Example
 			GameObject go = Obj(name, parent, active);
 			Text text = go.AddComponent<Text>();
 			if (key != null) {
-				Localization localization = go.AddComponent<Localization>();
-				localization.Type = Localization.ObjectType.text;
-				localization.Key = key;
+				Localize(go, key);
 			}
 			return text;
+		}
+
+		private static void Localize(GameObject go, string key, Localization.ObjectType type = Localization.ObjectType.text)
+		{
+			Localization localization = go.AddComponent<Localization>();
+			localization.Type = type;
+			localization.Key = key;
 		}
 
 		/// <summary>A button: its object, with the click sound that the scripts play.</summary>
@@ -139,6 +144,9 @@ namespace Example
 		{
 			MainCamera();
 			Canvas();
+			GameObject logo = Obj("Logo", UI);
+			logo.AddComponent<Image>();
+			Localize(logo, "Logo", Localization.ObjectType.image);
 			GameObject music = Obj("MusicPlayer");
 			MusicPlayer player = music.AddComponent<MusicPlayer>();
 			player.UIMusic = Child(music.transform, "UIMusic").gameObject.AddComponent<AudioSource>();

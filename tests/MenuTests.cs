@@ -413,7 +413,7 @@ namespace Game.Tests
 		[Fact]
 		public void X2_LocalizedTextsReplaceMarksAndParameterAndSetFont()
 		{
-			InLocale("en_US.UTF-8", Start);
+			InLocale("en_US.UTF-8", Boot);
 			Text tutorial = Localized("Tutorial_1");
 			Text message = Localized("NoPowerMessage3", "2");
 			Text team = Localized("Team");
@@ -424,6 +424,7 @@ namespace Game.Tests
 			Assert.Equal(26, message.fontSize);
 			Assert.Equal("Team", team.text);
 			Assert.Null(team.font);
+			Assert.Equal("Logo_en_US", Scenes.UI.Find("Logo").GetComponent<Image>().sprite.name);
 		}
 
 		[Fact]
