@@ -1,8 +1,9 @@
 /*
  * The rules that the menu jobs rest on: energy over time, save upgrades, level lookups, the
- * language column and the daily ad counts.
+ * language column (a trailing newline too) and the daily ad counts.
  */
 using System;
+using System.IO;
 using com.selredor.salvation.common;
 using com.selredor.utils;
 using UnityEngine;
@@ -80,6 +81,16 @@ namespace Game.Tests
 				Assert.Equal(row.Item2, LocalizationUtil.Instance().GetText("PressToContinue"));
 			}
 			Assert.Equal(string.Empty, LocalizationUtil.Instance().GetText("NoSuchKey"));
+
+			string csv = Path.Combine(AppContext.BaseDirectory, "Resources", "localization.csv"), text = File.ReadAllText(csv);
+			try {
+				File.WriteAllText(csv, text + "\n");
+				LocalizationUtil.Instance().Init(SystemLanguage.ChineseTraditional);
+				LocalizationUtil.Instance().LoadLocalization();
+				Assert.Equal("點擊繼續", LocalizationUtil.Instance().GetText("PressToContinue"));
+			} finally {
+				File.WriteAllText(csv, text);
+			}
 		}
 	}
 }

@@ -81,7 +81,8 @@ namespace com.selredor.utils {
 			for(int i = 1; i < data.Count; i++)
 			{
 				// Column 0 of each later row is the key, and Dictionary.Add throws on a repeated
-				// key.
+				// key. A row without the language column, such as a blank last line, is skipped.
+				if(data[i].Length <= index) continue;
 				_Contents.Add(data[i][0], data[i][index]);
 			}
 
