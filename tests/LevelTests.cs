@@ -528,6 +528,15 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void X1_BarePlayerWithNoSourcesSwitchesTracksAndStops()
+		{
+			MusicPlayer player = MusicPlayer.Instance;
+			player.Play(MusicPlayer.MUSIC.GameSceneMusic);
+			player.Play(MusicPlayer.MUSIC.UIMusic);
+			player.Stop();
+		}
+
+		[Fact]
 		public void X4_AdsStartWithTheGameAndReportToAnalytics()
 		{
 			Start();

@@ -120,13 +120,19 @@ namespace com.selredor.salvation.common
 		{
 			switch (_CurrentMusic) {
 			case MUSIC.UIMusic:
-				UIMusic.Stop ();
+				if (UIMusic != null) {
+					UIMusic.Stop ();
+				}
 				break;
 			case MUSIC.GameSceneMusic:
-				GameSceneMusic.Stop ();
+				if (GameSceneMusic != null) {
+					GameSceneMusic.Stop ();
+				}
 				break;
 			case MUSIC.Chapter_1_TitleFilmMusic:
-				Chapter_1_TitleFilmMusic.Stop ();
+				if (Chapter_1_TitleFilmMusic != null) {
+					Chapter_1_TitleFilmMusic.Stop ();
+				}
 				break;
 			default:
 				break;
