@@ -513,6 +513,10 @@ namespace Game.Tests
 			Assert.True(player.GameSceneMusic.isPlaying);
 			Assert.False(player.UIMusic.isPlaying);
 			Assert.Equal(0.5f, player.GameSceneMusic.volume);
+			Save["sound"] = false;
+			Hit(End);
+			Assert.False(Sound.Win.isPlaying);
+			Assert.Equal(0.5f, player.GameSceneMusic.volume);
 
 			Load("MainScene");
 			Assert.Same(player, MusicPlayer.Instance);

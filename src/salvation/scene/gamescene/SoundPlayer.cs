@@ -102,6 +102,8 @@ namespace com.selredor.salvation.scene.gamescene
         {
             if (!(bool)GlobalManager.Instance().SaveData["sound"])
             {
+                //音效关闭时不播放到达终点声，直接恢复音乐音量
+                if (sound == SOUND.Win) MusicPlayer.Instance.ChangeVolume(0.5f);
                 return;
             }
             switch (sound)
