@@ -49,6 +49,7 @@ namespace com.selredor.salvation.scene.titlemoviescene {
 		public void Excute(ActionCompleteDelegate callback)
 		{
 			_IsCurrentActionComplete = false;
+			_CompleteCount = 0;
 
 			_Callback = callback;
 
