@@ -51,11 +51,11 @@ namespace com.selredor.salvation.common
 		/// 加载关卡数据
 		/// </summary>
 		public void LoadLevels(){
-			XmlDocument xmlDoc11 = new XmlDocument();
+			XmlDocument xmlDoc = new XmlDocument();
 			// With no resolver, external entities or DTDs referenced by the asset are not fetched.
-			xmlDoc11.XmlResolver = null;
-			xmlDoc11.LoadXml(   (Resources.Load("Levels") as TextAsset).text   );//更新内存中的XML
-			XmlNode rootNode = xmlDoc11.SelectSingleNode("Levels");
+			xmlDoc.XmlResolver = null;
+			xmlDoc.LoadXml(   (Resources.Load("Levels") as TextAsset).text   );//更新内存中的XML
+			XmlNode rootNode = xmlDoc.SelectSingleNode("Levels");
 			XmlNodeList chapters = rootNode.SelectNodes("chapter");
 			foreach(XmlNode chapter in chapters){
 				ChapterVO _chapter = new ChapterVO();
