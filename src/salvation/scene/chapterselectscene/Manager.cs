@@ -87,8 +87,8 @@ namespace com.selredor.salvation.scene.chapterselectscene
 					SaveFileUtil.Instance().Save(GlobalManager.Instance().SaveData);
 				} else {
 					GlobalManager.Instance().SaveData["date"] = today;
-					GlobalManager.Instance().SaveData["reliveCount"] = "10";
-					GlobalManager.Instance().SaveData["addEnergyCount"] = int.Parse("10") - 1;
+					GlobalManager.Instance().SaveData["reliveCount"] = GlobalManager.VIEW_AD_MAX_COUNT;
+					GlobalManager.Instance().SaveData["addEnergyCount"] = int.Parse(GlobalManager.VIEW_AD_MAX_COUNT) - 1;
 					SaveFileUtil.Instance().Save(GlobalManager.Instance().SaveData);
 				}
 			};

@@ -204,8 +204,8 @@ namespace com.selredor.salvation.scene.gamescene
                 else
                 {
                     GlobalManager.Instance().SaveData["date"] = nowdate;
-                    GlobalManager.Instance().SaveData["reliveCount"] = (int.Parse("10") - 1).ToString();
-                    GlobalManager.Instance().SaveData["addEnergyCount"] = "10";
+                    GlobalManager.Instance().SaveData["reliveCount"] = (int.Parse(GlobalManager.VIEW_AD_MAX_COUNT) - 1).ToString();
+                    GlobalManager.Instance().SaveData["addEnergyCount"] = GlobalManager.VIEW_AD_MAX_COUNT;
                     SaveFileUtil.Instance().Save(GlobalManager.Instance().SaveData);
                 }
             };
@@ -419,10 +419,10 @@ namespace com.selredor.salvation.scene.gamescene
             }
             else
             {
-                ReliveMsg.GetComponent<Localization>().param = "10";
+                ReliveMsg.GetComponent<Localization>().param = GlobalManager.VIEW_AD_MAX_COUNT;
                 GlobalManager.Instance().SaveData["date"] = nowdate;
-                GlobalManager.Instance().SaveData["reliveCount"] = "10";
-                GlobalManager.Instance().SaveData["addEnergyCount"] = "10";
+                GlobalManager.Instance().SaveData["reliveCount"] = GlobalManager.VIEW_AD_MAX_COUNT;
+                GlobalManager.Instance().SaveData["addEnergyCount"] = GlobalManager.VIEW_AD_MAX_COUNT;
                 SaveFileUtil.Instance().Save(GlobalManager.Instance().SaveData);
             }
 
