@@ -194,16 +194,16 @@ namespace com.selredor.salvation.scene.gamescene
                 MusicPlayer.Instance.ChangeVolume(0);
 			
                 Debug.Log("更新广告播放次数");
-                var today = GlobalManager.Instance().SaveData["date"].ToString();
-                var nowdate = System.DateTime.Now.ToString("yyyy-MM-dd");
-                if (today.Equals(nowdate))
+                var date = GlobalManager.Instance().SaveData["date"].ToString();
+                var today = System.DateTime.Now.ToString("yyyy-MM-dd");
+                if (date.Equals(today))
                 {
                     GlobalManager.Instance().SaveData["reliveCount"] = int.Parse(GlobalManager.Instance().SaveData["reliveCount"].ToString()) - 1;
                     SaveFileUtil.Instance().Save(GlobalManager.Instance().SaveData);
                 }
                 else
                 {
-                    GlobalManager.Instance().SaveData["date"] = nowdate;
+                    GlobalManager.Instance().SaveData["date"] = today;
                     GlobalManager.Instance().SaveData["reliveCount"] = (int.Parse(GlobalManager.VIEW_AD_MAX_COUNT) - 1).ToString();
                     GlobalManager.Instance().SaveData["addEnergyCount"] = GlobalManager.VIEW_AD_MAX_COUNT;
                     SaveFileUtil.Instance().Save(GlobalManager.Instance().SaveData);
@@ -226,7 +226,7 @@ namespace com.selredor.salvation.scene.gamescene
         void Start()
         {
             GlobalManager.Instance().IsGetTargetObj = false;
-            LevelUI.text = LocalizationUtil.Instance().GetText("GameSceneLevel") + _SceneName.Split(new char[] { '_' })[1] + "-" + _SceneName.Split('_')[2];
+            LevelUI.text = LocalizationUtil.Instance().GetText("GameSceneLevel") + _SceneName.Split('_')[1] + "-" + _SceneName.Split('_')[2];
             GameObject[] clocks = GameObject.FindGameObjectsWithTag("Clock");
 
             _Clocks = new List<Transform>();
@@ -403,9 +403,9 @@ namespace com.selredor.salvation.scene.gamescene
                 return;
             }
             Sewage.GetComponent<SewageManager>().RaiseDistancePerTime = 0;
-            var today = GlobalManager.Instance().SaveData["date"].ToString();
-            var nowdate = System.DateTime.Now.ToString("yyyy-MM-dd");
-            if (today.Equals(nowdate))
+            var date = GlobalManager.Instance().SaveData["date"].ToString();
+            var today = System.DateTime.Now.ToString("yyyy-MM-dd");
+            if (date.Equals(today))
             {
                 if (GlobalManager.Instance().SaveData["reliveCount"].ToString().Equals("0"))
                 {
@@ -420,7 +420,7 @@ namespace com.selredor.salvation.scene.gamescene
             else
             {
                 ReliveMsg.GetComponent<Localization>().param = GlobalManager.VIEW_AD_MAX_COUNT;
-                GlobalManager.Instance().SaveData["date"] = nowdate;
+                GlobalManager.Instance().SaveData["date"] = today;
                 GlobalManager.Instance().SaveData["reliveCount"] = GlobalManager.VIEW_AD_MAX_COUNT;
                 GlobalManager.Instance().SaveData["addEnergyCount"] = GlobalManager.VIEW_AD_MAX_COUNT;
                 SaveFileUtil.Instance().Save(GlobalManager.Instance().SaveData);
