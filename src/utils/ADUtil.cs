@@ -164,7 +164,7 @@ namespace com.selredor.utils {
 					}
 				}
 			} else {
-				Debug.Log ("广告未准备好" + (OneWaySDK.IsReady () && true) + "&&" + (_IsYoModAdReady && true));
+				Debug.Log ("广告未准备好" + OneWaySDK.IsReady () + "&&" + _IsYoModAdReady);
 			}
 		} 
 

@@ -20,8 +20,7 @@ namespace com.selredor.utils
             dfi.FullDateTimePattern = "yyyy-MM-dd HH:mm:ss";
             // Parses with the culture-independent format info created above, so the device's
             // culture does not change how the text is read.
-            DateTime dateTime = Convert.ToDateTime(str, dfi);
-            return dateTime;
+            return Convert.ToDateTime(str, dfi);
         }
 
         public static string DateTimeToString(DateTime dateTime)
@@ -36,14 +35,12 @@ namespace com.selredor.utils
         {
             // The epoch value has no kind, and the subtraction ignores kind, so a local time is
             // counted as if it were UTC. For example, one minute past the epoch gives 60.
-            double ts = (dateTime - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds;
-            return ts;
+            return (dateTime - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds;
         }
 
         public static double GetTimeSpanForMillisecond(DateTime dateTime)
         {
-            double ts = (dateTime - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalMilliseconds;
-            return ts;
+            return (dateTime - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalMilliseconds;
         }
 
         public static string TimeSpanForSecondToString(double timeSpan)

@@ -93,8 +93,7 @@ namespace com.selredor.salvation.common
 				int _replenishValue = -time / ReplenishInterval + 1;
 				Debug.Log ("超过间隔时间，需要补充" + _replenishValue + "点体力");
 				//纠正下次体力补充时间
-				double temp = nowTimeSpan.TotalSeconds - -time % ReplenishInterval;
-				nextReplenishTime = temp + ReplenishInterval;
+				nextReplenishTime = nowTimeSpan.TotalSeconds - -time % ReplenishInterval + ReplenishInterval;
 				ReplenishEnergy (nextReplenishTime, _replenishValue);
 			}
 		}
