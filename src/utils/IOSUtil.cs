@@ -100,9 +100,9 @@ namespace com.selredor.utils {
 				try{
 					// Reports a running total: with _Score "120" and score 30, the board receives
 					// 150, which becomes the stored score.
-					long originScore = long.Parse(_Score) + score;
-					Social.ReportScore( originScore, JOURNEY_RANKING_LIST_ID, HandleScoreReported);
-					_Score = originScore.ToString();
+					long totalScore = long.Parse(_Score) + score;
+					Social.ReportScore( totalScore, JOURNEY_RANKING_LIST_ID, HandleScoreReported);
+					_Score = totalScore.ToString();
 				}catch{
 					
 				}

@@ -75,18 +75,18 @@ namespace com.selredor.salvation.scene.cutscene.chapter1
                     {
                         foreach (var item in GlobalManager.Instance().SaveData["unlock"][i]["getTarget"])
                         {
-                            foreach (var item1 in Cares)
+                            foreach (var care in Cares)
                             {
-                                if (item1.name.Split('_')[1] == item.ToString())
+                                if (care.name.Split('_')[1] == item.ToString())
                                 {
-                                    item1.gameObject.SetActive(true);
+                                    care.gameObject.SetActive(true);
                                     break;
                                 }
                             }
                         }
                     }
                 }
-                bool isExit = false;
+                bool isExist = false;
                 for (int i = 0; i < GlobalManager.Instance().SaveData["unlock"].Count; i++)
                 {
                     if (GlobalManager.Instance().SaveData["unlock"][i]["name"].Equals(GlobalManager.Instance().CurrentChapterID))
@@ -96,10 +96,10 @@ namespace com.selredor.salvation.scene.cutscene.chapter1
                         {
                             if (item.ToString() == GlobalManager.Instance().CurrentLevelID.Split('_')[1])
                             {
-                                isExit = true;
+                                isExist = true;
                             }
                         }
-                        if (!isExit)
+                        if (!isExist)
                         {
                             if (GlobalManager.Instance().IsGetTargetObj)
                             {
@@ -112,7 +112,7 @@ namespace com.selredor.salvation.scene.cutscene.chapter1
                     }
                 }
                 
-                if (!isExit && GlobalManager.Instance().IsGetTargetObj)
+                if (!isExist && GlobalManager.Instance().IsGetTargetObj)
                 {
                     foreach (var item in Cares)
                     {
@@ -291,16 +291,16 @@ namespace com.selredor.salvation.scene.cutscene.chapter1
             }            
             if (chapterVO != null)
             {
-                bool isExit = false;
+                bool isExist = false;
                 for (int i = 0; i < GlobalManager.Instance().SaveData["unlock"].Count; i++)
                 {
                     if (GlobalManager.Instance().SaveData["unlock"][i]["name"].Equals(chapterVO.ID))
                     {
-                        isExit = true;
+                        isExist = true;
                         break;
                     }
                 }
-                if (!isExit)
+                if (!isExist)
                 {
                     JsonData newChapterData = new JsonData();
                     newChapterData["name"] = chapterVO.ID;
