@@ -296,7 +296,7 @@ namespace com.selredor.salvation.scene.gamescene
             }
             if(other.gameObject.CompareTag("End") && !Manager.Instance().IsPass)
             {
-                com.selredor.salvation.common.MusicPlayer.Instance.ChangeVolume(0);
+                MusicPlayer.Instance.ChangeVolume(0);
                 SoundPlayer.Instance().Play(SoundPlayer.SOUND.Win);
                 IsNotControll = true;
                 PutState(STATE.Idel);
